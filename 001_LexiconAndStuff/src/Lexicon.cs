@@ -593,7 +593,11 @@ namespace LexiconAndStuff
             panStatic = 1,
             panDynamic = 2,
             panDynamicSweep = 3,
-            panDynamicSWeepStep = 4
+            panDynamicSWeepStep = 4,
+            panPanLeft = 5,
+            panPanRight = 6,
+            panPanRightAndLeft = 7,
+            panSweep = 8
         }
         
        

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Lexicon;
+using static LexiconAndStuff.Lexicon;
 using System.ComponentModel.DataAnnotations;
 using System.IO;
 

@@ -117,7 +117,7 @@ namespace WavOMatic
             }
         }
 
-        private void CreatePhysicalBasesampleWavs()
+        internal void CreatePhysicalBasesampleWavs()
         {
 
             for (int li = 0; li < _baseSampleList.Count; li++)
@@ -257,8 +257,17 @@ namespace WavOMatic
             CreateRemainingSamples();
         }
 
+        /// <summary>
+        /// Adds a Sample for each base sample wave in PathOUT; originals (names without an
+        /// underscore) are left out.
+        /// </summary>
         public void AddSamplesToBaseSampleList()
         {
+            string[] lOutFiles = Directory.GetFiles(PathOUT.Replace('\\', Path.DirectorySeparatorChar), "*_*.wav");
+            for (int li = 0; li < lOutFiles.Length; li++)
+            {
+                AddSample(new Sample(lOutFiles[li]));
+            }
         }
 
         /// <summary>
@@ -385,7 +394,7 @@ namespace WavOMatic
         /// back. The four digit index keeps names unique, since all samples of one original carry
         /// the same name before this step.
         /// </summary>
-        private void BaseSampleList_ResetFileNames()
+        internal void BaseSampleList_ResetFileNames()
         {
             for (int li = 0; li < _baseSampleList.Count; li++)
             {
@@ -724,8 +733,22 @@ namespace WavOMatic
             }
         }
 
+        /// <summary>
+        /// Reads the original set by SetOriginalSample as the only, and so the shortest, original.
+        /// </summary>
         private void CreateFirstBaseSample()
         {
+            PathOriginalsCopy = PathOUT + @"origs\";
+            PathOriginalsResampled = Path.GetDirectoryName(FilePath) + @"\";
+            _resampledOriginalsList = new List<Sample>();
+            FillResampledOriginalsList(new string[] { FilePath });
+            AnalyseResampledOriginalsList();
+        }
+
+        private void CreateRemainingSamples()
+        {
+            CreateBaseSampleObjects();
+            CreatePhysicalBasesampleWavs();
         }
 
         public void SetOriginalSample(string pInPath, string pDirectoryOut, int pAmount, Lexicon.TreatmentTypeEnum pTreatmentTypeEnum, double pTotalMilliseconds)
@@ -734,16 +757,17 @@ namespace WavOMatic
             this.FileName = Path.GetFileName(this.FilePath);
             this.PathOUT = pDirectoryOut + @"\";
             this.AmountOfBasesamplesPerOriginal = pAmount;
+            this.TreatmentTypeEnum = pTreatmentTypeEnum;
         }
 
         public void AddSample(Sample pBaseSampleWav)
         {
-
+            _baseSampleList.Add(pBaseSampleWav);
         }
 
         public Sample Sample(int pIndex)
         {
-            Sample lWav = null;
+            Sample lWav = _baseSampleList[pIndex];
             return lWav;
         }
 
@@ -784,8 +808,20 @@ namespace WavOMatic
         }
 
 
+        /// <summary>
+        /// Deletes from PathOUT the files that Sample counts as originals, names without an
+        /// underscore, and keeps the base samples.
+        /// </summary>
         public void RemoveNotYetDeleteOriginalFiles()
         {
+            string[] lOutFiles = Directory.GetFiles(PathOUT.Replace('\\', Path.DirectorySeparatorChar));
+            for (int li = 0; li < lOutFiles.Length; li++)
+            {
+                if (!Path.GetFileName(lOutFiles[li]).Contains("_"))
+                {
+                    File.Delete(lOutFiles[li]);
+                }
+            }
         }
 
         /// <summary>
@@ -796,7 +832,9 @@ namespace WavOMatic
         {
             if (!Directory.Exists(PathOriginalsCopy))
             {
-                Directory.CreateDirectory(PathOriginalsCopy);
+                // Mono maps backslashes only where a file is opened, so folders take the system's
+                // separator.
+                Directory.CreateDirectory(PathOriginalsCopy.Replace('\\', Path.DirectorySeparatorChar));
             }
             for (int li = 0; li < _resampledOriginalsList.Count; li++)
             {

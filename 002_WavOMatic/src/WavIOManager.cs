@@ -18,17 +18,27 @@ namespace WavOMatic
             if (_wavCollectionBase != null)
                 _wavCollectionBase = null;
 
-            _wavCollectionBase = null;
-            _wavCollectionBase.CreateBaseSamples();
+            WriteLogInAction("Creating base samples (" + pInputSampleTreatmentTypeEnum + ") from '" + pResampledDirectory + "'");
+            _wavCollectionBase = new BaseSampleManager(pResampledDirectory, pDirectoryOut, pResampledDirectory, pResampledDirectory, pAmount, pInputSampleTreatmentTypeEnum);
             if (pInputSampleTreatmentTypeEnum == Lexicon.TreatmentTypeEnum.ttTotalRandom)
             {
+                foreach (string InPath in Directory.GetFiles(pResampledDirectory))
+                {
+                    CalculateStartAndEndPositions(InPath);
+                }
+                _wavCollectionBase.BaseSampleList_ResetFileNames();
+                _wavCollectionBase.CreatePhysicalBasesampleWavs();
+                DeleteEmtyFiles(pDirectoryOut);
             }
             else
             {
             }
+            WriteLogActionCompleted("Creating base samples");
             // Returns the full path of every file in pDirectoryOut, each backed up first.
             var SampleInFileArray = Directory.GetFiles(pDirectoryOut);
+            WriteLogInAction("Backing up " + SampleInFileArray.Length + " base samples");
             CreateOriginalBaseSampleBackups(SampleInFileArray);
+            WriteLogActionCompleted("Backing up base samples");
             List<string> SampleOutList = SampleInFileArray.ToList();
 
             return SampleOutList;
@@ -72,7 +82,7 @@ namespace WavOMatic
             if (pOutFiles.Length != 0)
             {
                 string SourceFolder = Path.GetDirectoryName(pOutFiles[0]);
-                DirectoryInfo directoryInfo = Directory.CreateDirectory(SourceFolder + "\\orig");
+                DirectoryInfo directoryInfo = Directory.CreateDirectory(Path.Combine(SourceFolder, "orig"));
                 for (int i = 0; i < pOutFiles.Length; i++)
                 {
                     // File.Copy does not overwrite, so a backup left by an earlier run throws an
@@ -156,10 +166,26 @@ namespace WavOMatic
 
         public void AddSamplesToBaseSampleList()
         {
+            _wavCollectionBase.AddSamplesToBaseSampleList();
         }
 
+        /// <summary>
+        /// Adds AmountOfBasesamplesPerOriginal random cuts of the given original to the base
+        /// sample list, counter 1 to the amount.
+        /// </summary>
         private void CalculateStartAndEndPositions(string pInPath)
         {
+            double TotalLength = TotalMilliseconds(pInPath);
+            for (int Counter = 1; Counter <= _wavCollectionBase.AmountOfBasesamplesPerOriginal; Counter++)
+            {
+                Sample BaseSample = new Sample();
+                BaseSample.FileName = Path.GetFileName(pInPath);
+                BaseSample.FilePath = _wavCollectionBase.PathOUT;
+                BaseSample.AssociatedOriginalFullFileName = pInPath;
+                SetResultTimeSpanPositions(out BaseSample.StartPosition, out BaseSample.EndPosition, TotalLength, _wavCollectionBase.AmountOfBasesamplesPerOriginal, Counter, false);
+                BaseSample.Length = BaseSample.EndPosition - BaseSample.StartPosition;
+                _wavCollectionBase.AddSample(BaseSample);
+            }
         }
 
         /// <summary>
