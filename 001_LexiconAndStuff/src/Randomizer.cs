@@ -296,7 +296,7 @@ namespace LexiconAndStuff
 
             aRangeStructFloatList = FillRangeStructFloatList(cPanSweepCount);
 
-            using(StreamWriter aStreamWriter = new StreamWriter(@"C:\temp\__rangestruct.txt", true))
+            using(StreamWriter aStreamWriter = new StreamWriter(Path.Combine(Path.GetTempPath(), "__rangestruct.txt"), true))
             {
                 aStreamWriter.WriteLine("panenum =  " + pPanEnum.ToString());
                 aStreamWriter.WriteLine("sweepCount =  " + cPanSweepCount.ToString());
@@ -821,7 +821,7 @@ namespace LexiconAndStuff
 
             var aNewPosition = (new Random(Guid.NewGuid().GetHashCode()).NextDouble() * (aTopRange - dblStartPos) + dblStartPos);
 
-            float flPosition = 4f;
+            float flPosition = (float)aNewPosition;
 
             return flPosition;
         }
@@ -833,7 +833,7 @@ namespace LexiconAndStuff
 
             var aNewPosition = (new Random(Guid.NewGuid().GetHashCode()).NextDouble() * (dblStartPos - aBottomRange) + aBottomRange);
 
-            float flPosition = .0625f;
+            float flPosition = (float)aNewPosition;
 
             return flPosition;
         }
@@ -872,7 +872,7 @@ namespace LexiconAndStuff
 
             var aNewPosition = (float)(new Random(Guid.NewGuid().GetHashCode()).NextDouble() * (aTopRange - dblStartPos) + dblStartPos);
 
-            return 1f;
+            return aNewPosition;
         }
 
         static float VolumeFloatLower(float pStartPosition)
@@ -882,7 +882,7 @@ namespace LexiconAndStuff
 
             var aNewPosition = (float)(new Random(Guid.NewGuid().GetHashCode()).NextDouble() * (dblStartPos-aBottomRange) + aBottomRange);
 
-            return 0f;
+            return aNewPosition;
         }
 
 
@@ -894,7 +894,7 @@ namespace LexiconAndStuff
                 double aTopRange = .5;
                 float aNewPosition = (float)(new Random(Guid.NewGuid().GetHashCode()).NextDouble() * (aTopRange - aBottomRange) + aBottomRange);
 
-                return 0f;
+                return aNewPosition;
             }
         }
 
@@ -906,7 +906,7 @@ namespace LexiconAndStuff
                 double aTopRange = 1;
                 float aNewPosition = (float)(new Random(Guid.NewGuid().GetHashCode()).NextDouble() * (aTopRange - aBottomRange) + aBottomRange);
 
-                return (float)1;
+                return aNewPosition;
             }
         }
 
@@ -1309,7 +1309,7 @@ namespace LexiconAndStuff
         {
             get
             {
-                DynamicBandPassEnum aBandpassTypeEnum = (DynamicBandPassEnum)IntValue(0, 4);
+                DynamicBandPassEnum aBandpassTypeEnum = (DynamicBandPassEnum)IntValue(0, 2);
 
                 return aBandpassTypeEnum;
             }
@@ -1319,7 +1319,7 @@ namespace LexiconAndStuff
         {
             get
             {
-                DirectionEnum aDirectionEnum = (DirectionEnum)ZeroOne;
+                DirectionEnum aDirectionEnum = (DirectionEnum)(ZeroOne + 1);
 
                 return aDirectionEnum;
             }
@@ -1354,8 +1354,8 @@ namespace LexiconAndStuff
         {
             get
             {
-                // Any of the enum values 0..5 can be returned.
-                var aNumberValue = IntValue(0, 5);
+                // Any of the enum values 0..4 can be returned.
+                var aNumberValue = IntValue(0, 4);
 
                 var aPhase = (Lexicon.FlangerPhase)aNumberValue;
 
