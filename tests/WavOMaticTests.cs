@@ -24,7 +24,7 @@ namespace Tests
             {
                 WorkingDirectory = lFolder,
                 UseShellExecute = false,
-                RedirectStandardOutput = true, RedirectStandardError = true
+                RedirectStandardOutput = true
             };
             lStart.EnvironmentVariables["MONO_IOMAP"] = "all";
 
@@ -33,7 +33,7 @@ namespace Tests
             {
                 lPrinted = lProcess.StandardOutput.ReadToEnd().Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
                 lProcess.WaitForExit();
-                Assert.True(lProcess.ExitCode == 0, lProcess.StandardError.ReadToEnd());
+                Assert.Equal(0, lProcess.ExitCode);
             }
 
             Assert.Equal(15, lPrinted.Length);
