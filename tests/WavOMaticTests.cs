@@ -81,7 +81,7 @@ namespace Tests
             string lOut = Path.Combine(lFolder, "out");
             Directory.CreateDirectory(lOut);
 
-            List<string> lPaths = new WavIOManager(new Logger(lFolder)).CreateBaseSamples(lResampled, lOut, 5, Lexicon.TreatmentTypeEnum.ttTotalRandom);
+            List<string> lPaths = new WavIOManager().CreateBaseSamples(lResampled, lOut, 5, Lexicon.TreatmentTypeEnum.ttTotalRandom);
 
             // Counters 1 and 2 cut under 200 ms and are deleted; counter 3 always keeps 300 ms or more.
             List<int> lNumbers = new List<int>();

@@ -57,7 +57,7 @@ namespace WavOMatic
 
         private void WriteLog(string pMessage)
         {
-            _logger.Add(pMessage);
+            _logger?.Add(pMessage);
         }
 
         private void WriteLogInAction(string pMessage)
