@@ -30,8 +30,8 @@ namespace Tests
             Assert.All(Lexicon.Equalizer_08_BaseBands(), lBand => Assert.Equal(new[] { 0.8f, -40f }, new[] { lBand.Bandwidth, lBand.Gain }));
             EqualizerBand[] l16 = Lexicon.Equalizer_16_BaseBands();
             EqualizerBand[] l31 = Lexicon.Equalizer_31_BaseBands();
-            Assert.Equal(16, l16.Length);
-            Assert.Equal(new float[] { 120, 20000, 31, 25000 }, new[] { l16[0].Frequency, l16[15].Frequency, l31[0].Frequency, l31.Last().Frequency });
+            Assert.Equal(new[] { 16, 31 }, new[] { l16.Length, l31.Length });
+            Assert.Equal(new float[] { 120, 20000, 25, 25000 }, new[] { l16[0].Frequency, l16[15].Frequency, l31[0].Frequency, l31.Last().Frequency });
             Assert.All(l16.Concat(l31), lBand => Assert.Equal(-10f, lBand.Gain));
             Assert.Equal(l31.Select(lBand => lBand.Frequency).OrderBy(lFrequency => lFrequency), l31.Select(lBand => lBand.Frequency));
             l16[0].Gain = 5;
@@ -151,12 +151,14 @@ namespace Tests
         [Fact]
         public void StaticEqualizerBoost_ChangesOneToThreeBandsFarEnoughApart()
         {
-            foreach (EqualizerBand[] lBands in Draws(() => Randomizer.StaticEqualizerBoost(Lexicon.Equalizer_16_BaseBands()), 100))
+            List<EqualizerBand[]> lDraws = Draws(() => Randomizer.StaticEqualizerBoost(Lexicon.Equalizer_16_BaseBands()), 100);
+            lDraws.AddRange(Draws(() => Randomizer.StaticEqualizerBoost(Lexicon.Equalizer_31_BaseBands()), 100));
+            foreach (EqualizerBand[] lBands in lDraws)
             {
                 List<int> lChanged = Enumerable.Range(0, lBands.Length).Where(li => lBands[li].Gain != -10f).ToList();
                 Assert.InRange(lChanged.Count, 1, 3);
                 Assert.Single(lChanged.Select(li => lBands[li].Gain).Distinct(), lGain => lGain >= 0 && lGain <= 40);
-                Assert.True(lChanged.Count == 1 || lChanged.Max() - lChanged.Min() >= 8);
+                Assert.True(lChanged.Count == 1 || lChanged.Max() - lChanged.Min() >= lBands.Length / 2);
             }
             Assert.All(Draws(() => Randomizer.EqualizerBandTypeEnum), lType => Assert.True(Enum.IsDefined(typeof(EqualizerBandTypeEnum), lType)));
         }

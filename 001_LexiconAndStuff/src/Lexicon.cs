@@ -167,7 +167,7 @@ namespace LexiconAndStuff
 
 
         /// <summary>
-        /// Thirty-one bands roughly one third of an octave apart, from 31 Hz to 25000 Hz, all with
+        /// Thirty-one bands roughly one third of an octave apart, from 25 Hz to 25000 Hz, all with
         /// gain -10 and bandwidth 0.8.
         /// </summary>
         public static EqualizerBand[] Equalizer_31_BaseBands()
@@ -177,6 +177,11 @@ namespace LexiconAndStuff
             // enough.
             var Bands = new EqualizerBand[]
             {
+                    new EqualizerBand{
+                            Bandwidth = 0.8f,
+                            Frequency =25,
+                            Gain = -10f
+                    },
                     new EqualizerBand{
                             Bandwidth = 0.8f,
                             Frequency =31,

@@ -1182,7 +1182,7 @@ namespace LexiconAndStuff
 
                 var aTwoBandToChange = 0;
                 // For the two-band case, the second band must lie at least this many indices from
-                // the first. With 8 bands the distance is 2, with 16 it is 8, with 31 it is 20,
+                // the first. With 8 bands the distance is 2, with 16 it is 8, with 31 it is 15,
                 // and any other length uses 4.
                 var aNeighborAmount = 4;
 
@@ -1196,7 +1196,7 @@ namespace LexiconAndStuff
                 }
                 else if (pEqualizerBands.Length == 31)
                 {
-                    aNeighborAmount = 20;
+                    aNeighborAmount = 15;
                 }
 
 
@@ -1229,7 +1229,7 @@ namespace LexiconAndStuff
                 }
                 else if (pEqualizerBands.Length == 31)
                 {
-                    aNeighborAmount = 20;
+                    aNeighborAmount = 15;
                 }
 
                 aTwoBandToChange = random.Next(0, pEqualizerBands.Length);
