@@ -98,6 +98,11 @@ namespace Tests
             Assert.All(lNumbers, lNumber => Assert.InRange(lNumber % 5, 2, 4));
             Assert.Contains(2, lNumbers);
             Assert.Contains(7, lNumbers);
+
+            // Counter 12 cuts up to the whole of an original shorter than 8000 ms.
+            Directory.CreateDirectory(Path.Combine(lFolder, "out12"));
+            List<string> lTwelve = new WavIOManager().CreateBaseSamples(lResampled, Path.Combine(lFolder, "out12"), 12, Lexicon.TreatmentTypeEnum.ttTotalRandom);
+            Assert.Contains(lTwelve, lPath => new Sample(lPath).Number == "0014");
         }
 
         [Fact]
@@ -229,6 +234,15 @@ namespace Tests
 
             Assert.Contains("second step", File.ReadAllText(lLogFile));
             Assert.Contains("Closing LogFile", File.ReadAllText(lLogFile));
+
+            // A percentage line that takes the buffer to 1000 gets written with the next line.
+            for (int li = 0; li < 999; li++)
+            {
+                lLogger.Add("line " + li);
+            }
+            lLogger.Add("at 1000", 50);
+            lLogger.Add("past 1000");
+            Assert.Contains("past 1000", File.ReadAllText(lLogFile));
         }
     }
 }

@@ -63,9 +63,10 @@ namespace WavOMatic
             {
                 TempList.Add(DateTime.Now.ToString(("yyyy-MM-dd HH:mm:ss.ffff")) + ": " + pMessage);
             }
-            // At exactly 1000 lines the buffer is written and cleared; lines added while the flag
-            // is set go to TempList, which is written right after.
-            if (LogList.Count == 1000)
+            // At 1000 lines or more (the percentage overload can pass 1000 unchecked) the buffer is
+            // written and cleared; lines added while the flag is set go to TempList, which is
+            // written right after.
+            if (LogList.Count >= 1000)
             {
                 _blockLog = true;
                 WriteToFile(LogList);

@@ -229,8 +229,8 @@ namespace WavOMatic
 
         /// <summary>
         /// Returns a cut length in ms that grows with the counter; upper bounds are exclusive.
-        /// Other counters draw from 8000 up to the total length, and Random.Next throws if that
-        /// total is below 8000.
+        /// Other counters draw from 8000 up to the total length, or take the whole total length
+        /// when it is below 8000.
         /// </summary>
         private int GetCounterBasedEndPosition(int pCounter, int pTotalSampleLength)
         {
@@ -297,7 +297,7 @@ namespace WavOMatic
                     }
             }
             if (ReturnValue == -1)
-                ReturnValue = OwnRandom.Next(8000, pTotalSampleLength);
+                ReturnValue = OwnRandom.Next(Math.Min(8000, pTotalSampleLength), pTotalSampleLength);
 
             return ReturnValue;
         }
