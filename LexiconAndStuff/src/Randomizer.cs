@@ -116,14 +116,14 @@ namespace LexiconAndStuff
                     Room = Randomizer.IntValue(-1000, 0),
                     RoomHf = Randomizer.IntValue(-10000, 1110),
                     RoomRollOffFactor = Randomizer.Float(0, 10),
-                    DecayTime = (float)(Float(20, 10000) / 100),
-                    DecayHfRatio = (float)(Float(10, 2000) / 100),
+                    DecayTime = Float(20, 10000) / 100,
+                    DecayHfRatio = Float(10, 2000) / 100,
                     Reflections = Randomizer.IntValue(-10000, 3000),
-                    ReflectionsDelay = (float)(Float(0, 3000) / 1000),
+                    ReflectionsDelay = Float(0, 3000) / 1000,
                     Reverb = Randomizer.IntValue(-10000, 5000),
-                    ReverbDelay = (float)(Float(0, 4000) / 1000),
-                    Diffusion = (float)(Float(0, 10000) / 100),
-                    Density = (float)(Float(1000, 10000) / 100),
+                    ReverbDelay = Float(0, 4000) / 1000,
+                    Diffusion = Float(0, 10000) / 100,
+                    Density = Float(1000, 10000) / 100,
                     HfReference = Randomizer.Float(2, 20000),
                     Quality = Randomizer.IntValue(0, 3)
                 };
@@ -140,8 +140,8 @@ namespace LexiconAndStuff
                 var aReverb = new Lexicon.Reverb()
                 {
                     InGain = Randomizer.IntValue(-3, 0),
-                    HighFreqRtRatio = (float)(Float(1, 999) / 1000),
-                    ReverbTime = (float)(Float(10000, 30000000) / 1000),
+                    HighFreqRtRatio = Float(1, 999) / 1000,
+                    ReverbTime = Float(10000, 30000000) / 1000,
                     ReverbMix = (Randomizer.Float(-5, 0))
                 };
 
@@ -164,28 +164,28 @@ namespace LexiconAndStuff
         public static int BandpassFrequencyChangeDenominator(DynamicBandPassEffectType pDynamicBandPassEffectType)
         {
             // Any effect type not listed in the switch keeps 200.
-            int dblFrequencyChangeDenominator = 200;
+            int aFrequencyChangeDenominator = 200;
 
             switch (pDynamicBandPassEffectType)
             {
                 case Lexicon.DynamicBandPassEffectType.dbtRumble:
-                    dblFrequencyChangeDenominator = IntValue(20, 40);
+                    aFrequencyChangeDenominator = IntValue(20, 40);
                     break;
                 case Lexicon.DynamicBandPassEffectType.dbtHelicopter:
-                    dblFrequencyChangeDenominator = IntValue(60, 100);
+                    aFrequencyChangeDenominator = IntValue(60, 100);
                     break;
                 case Lexicon.DynamicBandPassEffectType.dbtWahwAh:
-                    dblFrequencyChangeDenominator = IntValue(200, 400);
+                    aFrequencyChangeDenominator = IntValue(200, 400);
                     break;
                 case Lexicon.DynamicBandPassEffectType.dbtSlowWahwAh:
-                    dblFrequencyChangeDenominator = IntValue(4000, 8000);
+                    aFrequencyChangeDenominator = IntValue(4000, 8000);
                     break;
                 case Lexicon.DynamicBandPassEffectType.dbpetRegularDynamic:
-                    dblFrequencyChangeDenominator = IntValue(10000, 25000);
+                    aFrequencyChangeDenominator = IntValue(10000, 25000);
                     break;
             }
 
-            return dblFrequencyChangeDenominator;
+            return aFrequencyChangeDenominator;
         }
         public static Echo Echo
         {
@@ -234,8 +234,8 @@ namespace LexiconAndStuff
             get
             {
                 PanEnum aPan = PanEnum.panStatic;
-                PanEnum [] arPanEums = { PanEnum.panStatic, PanEnum.panPanLeft, PanEnum.panPanRight, PanEnum.panPanRightAndLeft, PanEnum.panSweep };
-                aPan = arPanEums[new Random(Guid.NewGuid().GetHashCode()).Next(5)];
+                PanEnum [] arPanEnums = { PanEnum.panStatic, PanEnum.panPanLeft, PanEnum.panPanRight, PanEnum.panPanRightAndLeft, PanEnum.panSweep };
+                aPan = arPanEnums[new Random(Guid.NewGuid().GetHashCode()).Next(5)];
                 return aPan;
             }
         }
@@ -255,9 +255,9 @@ namespace LexiconAndStuff
         {
             get
             {
-                int dblPitchSweepCount = new Random(Guid.NewGuid().GetHashCode()).Next(8, 30);
+                int aPitchSweepCount = new Random(Guid.NewGuid().GetHashCode()).Next(8, 30);
 
-                return dblPitchSweepCount;
+                return aPitchSweepCount;
             }
         }
 
@@ -786,7 +786,7 @@ namespace LexiconAndStuff
         {
             get
             {
-                StaticPitchChangeEnum pitchChange = (StaticPitchChangeEnum)Lexicon.StaticPitchChangeEnum.psNoChange;
+                StaticPitchChangeEnum pitchChange = Lexicon.StaticPitchChangeEnum.psNoChange;
 
                 // Keeps drawing from enum values 1..6 until the draw is not psNoChange.
                 while(pitchChange == Lexicon.StaticPitchChangeEnum.psNoChange)
@@ -802,7 +802,7 @@ namespace LexiconAndStuff
         {
             get
             {
-                GenericDynamicChangeEnum pitchChange = (GenericDynamicChangeEnum)Lexicon.GenericDynamicChangeEnum.pdNoChange;
+                GenericDynamicChangeEnum pitchChange = Lexicon.GenericDynamicChangeEnum.pdNoChange;
 
                 while (pitchChange == GenericDynamicChangeEnum.pdNoChange)
                 {
@@ -849,7 +849,7 @@ namespace LexiconAndStuff
                 double aTopRange = 1;
                 float aNewPosition = (float)(new Random(Guid.NewGuid().GetHashCode()).NextDouble() * (aTopRange - aBottomRange) + aBottomRange);
 
-                return (float)aNewPosition;
+                return aNewPosition;
             }
         }
 
@@ -861,7 +861,7 @@ namespace LexiconAndStuff
                 double aTopRange = 16;
                 float aNewPosition = (float)(new Random(Guid.NewGuid().GetHashCode()).NextDouble() * (aTopRange - aBottomRange) + aBottomRange);
 
-                return (float)aNewPosition;
+                return aNewPosition;
             }
         }
 
@@ -912,37 +912,35 @@ namespace LexiconAndStuff
 
         /// <summary>
         /// Maps each step value to a factor band and picks a value inside it in thousandths.
-        /// Example: case 5 draws 2000..4000, and 3172 gives 3.172. A value with no case keeps the
-        /// band 1..1, so it returns 1.
+        /// Example: psHigh_1_2_Octave draws 2000..4000, and 3172 gives 3.172. A value with no case
+        /// keeps the band 1..1, so it returns 1.
         /// </summary>
         public static float CalculateStaticPitchChange(StaticPitchChangeEnum pStaticPitchChangeEnum)
         {
             float valueToReturn = 1f;
 
-            var dblPitchChange = (int)pStaticPitchChangeEnum;
-
             float bottom = 1f;
             float top = 1f;
 
-            switch (dblPitchChange)
+            switch (pStaticPitchChangeEnum)
             {
-                case 3:
+                case StaticPitchChangeEnum.psLow_2_3_Octave:
                     bottom = .125f;
                     top = .25f;
                     break;
-                case 2: bottom = .25f;
+                case StaticPitchChangeEnum.psLow_1_2_Octave: bottom = .25f;
                     top = .5f;
                     break;
-                case 1: bottom = .5f;
+                case StaticPitchChangeEnum.psLow_Current_1_Octave: bottom = .5f;
                     top = 1f;
                     break;
-                case 4: bottom = 1f;
+                case StaticPitchChangeEnum.psHigh_Current_1_Octave: bottom = 1f;
                     top = 2f;
                     break;
-                case 5: bottom = 2f;
+                case StaticPitchChangeEnum.psHigh_1_2_Octave: bottom = 2f;
                     top = 4f;
                     break;
-                case 6: bottom = 4f;
+                case StaticPitchChangeEnum.psHigh_2_3_Octave: bottom = 4f;
                     top = 8f;
                     break;
             }
@@ -976,8 +974,6 @@ namespace LexiconAndStuff
         {
             Random random = new Random();
 
-            int count = list.Count;
-
             for (int i = 0; i < list.Count; i++)
             {
                 var j = random.Next(0, i + 1);
@@ -996,8 +992,6 @@ namespace LexiconAndStuff
         public static void ShuffleList(List<string> pList)
         {
             Random random = new Random();
-
-            int count = pList.Count;
 
             for (int i = 0; i < pList.Count; i++)
             {
@@ -1033,7 +1027,7 @@ namespace LexiconAndStuff
                     Depth = Float(10, 10000),
                     DryWet = Randomizer.Float(5, 20),
                     Feedback = Float(5, 20),
-                    Frequency = (float)((Float(.1f, 10)) / 100),
+                    Frequency = Float(.1f, 10) / 100,
                     Phase = Randomizer.FlangerPhase,
                     Delay = Float(20, 10000),
                     WaveForm = (FlangerWaveForm)ZeroOne,
@@ -1053,7 +1047,7 @@ namespace LexiconAndStuff
                     Depth = 10,
                     DryWet = 100,
                     Feedback = Float(200, 300),
-                    Frequency = (float)((Float(.1f, 3)) / 100),
+                    Frequency = Float(.1f, 3) / 100,
                     Phase = Randomizer.FlangerPhase,
                     Delay = 100000,
                     WaveForm = (FlangerWaveForm)ZeroOne,
@@ -1124,7 +1118,7 @@ namespace LexiconAndStuff
                     aChorus.Depth = Float(10, 40);
 
                     // 0..50 / 100 gives 0..0.50 in steps of 0.01.
-                    aChorus.Frequency = (float)((Float(0, 50)) / 100);
+                    aChorus.Frequency = Float(0, 50) / 100;
 
                     aChorus.Feedback = Float(10, 30);
                     aChorus.Delay = Float(0, 40);
@@ -1134,7 +1128,7 @@ namespace LexiconAndStuff
                     aChorus.DryWet = Float(35, 100);
                     aChorus.Depth = Float(40, 60);
 
-                    aChorus.Frequency = (float)((Float(5, 50)) / 100);
+                    aChorus.Frequency = Float(5, 50) / 100;
 
                     aChorus.Feedback = Float(30, 50);
                     aChorus.Delay = Float(20, 50);
@@ -1145,7 +1139,7 @@ namespace LexiconAndStuff
                     aChorus.DryWet = Float(35, 100);
                     aChorus.Depth = Float(60, 80);
 
-                    aChorus.Frequency = (float)((Float(5, 50)) / 100);
+                    aChorus.Frequency = Float(5, 50) / 100;
 
                     aChorus.Feedback = Float(50, 100);
                     aChorus.Delay = Float(40, 100);
@@ -1259,9 +1253,6 @@ namespace LexiconAndStuff
             get
             {
                 EqualizerBandTypeEnum aEqualizeType = EqualizerBandTypeEnum.eq8bands;
-
-                Random random = new Random(Guid.NewGuid().GetHashCode());
-                var iHertz = random.Next(1, 2);
 
                 return aEqualizeType;
             }
