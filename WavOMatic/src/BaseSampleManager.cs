@@ -138,12 +138,12 @@ namespace WavOMatic
                         {
                             if (lLongEndPosition <= int.MaxValue && lLongEndPosition > 0)
                             {
-                                int lStartPosition = (int)_baseSampleList[li].StartPosition * (int)lBytesPerMillisecond;
+                                int lStartPosition = _baseSampleList[li].StartPosition * lBytesPerMillisecond;
                                 // Round down to a whole frame so reading never starts inside a
                                 // frame. With BlockAlign 4, 217187 becomes 217184.
                                 lStartPosition = lStartPosition - (lStartPosition % lReader.WaveFormat.BlockAlign);
 
-                                int lEndPosition = (int)_baseSampleList[li].EndPosition * (int)lBytesPerMillisecond;
+                                int lEndPosition = _baseSampleList[li].EndPosition * lBytesPerMillisecond;
                                 lEndPosition = lEndPosition - (lEndPosition % lReader.WaveFormat.BlockAlign);
 
                                 CreatePhysicalBasesampleWav(lReader, lWriter, lStartPosition, lEndPosition);
@@ -300,9 +300,9 @@ namespace WavOMatic
             }
             FullFileNameList.Clear();
 
-            for (int pIndex = 0; pIndex < _baseSampleList.Count; pIndex++)
+            for (int li = 0; li < _baseSampleList.Count; li++)
             {
-                Sample lsample = _baseSampleList[pIndex];
+                Sample lsample = _baseSampleList[li];
                 FullFileNameList.Add(lsample.FullFileName);
             }
         }
@@ -459,7 +459,6 @@ namespace WavOMatic
                 {
                     lCurrentWav = _baseSampleList[li];
                     lCurrentWav.FilePath = PathOUT;
-                    string lFileExtension = Path.GetExtension(lCurrentWav.AssociatedOriginalFullFileName);
                     _baseSampleList[li].FullFileName = PathOUT + lCurrentWav.FileName;
                     _baseSampleList[li].Number = li.ToString("D4");
                     _baseSampleList[li].Type = this.TreatmentTypeEnum;
@@ -483,7 +482,7 @@ namespace WavOMatic
             Sample lSample = null;
             for (int li = 0; li < _resampledOriginalsList.Count; li++)
             {
-                Sample lwav = (Sample)_resampledOriginalsList[li];
+                Sample lwav = _resampledOriginalsList[li];
                 if (lwav.IsShortestOriginal)
                 {
                     lSample = lwav;
@@ -708,12 +707,12 @@ namespace WavOMatic
                 Sample lSample = this._baseSampleList[li];
                 // Both operands are int, so the slot width is truncated before widening: 10000 / 8
                 // = 1250.
-                double lSampleFractionPerSecond = lSample.AssociatedOriginalSampleLength / this.AmountOfBasesamplesPerOriginal;
+                double lSlotWidth = lSample.AssociatedOriginalSampleLength / this.AmountOfBasesamplesPerOriginal;
 
-                double lCenter = lSample.StartPositionIndex * lSampleFractionPerSecond;
+                double lCenter = lSample.StartPositionIndex * lSlotWidth;
                 // The start is drawn within a third of a slot around the center. Index 3 of 8 in
                 // 10000 ms gives 3333 to 4167.
-                lSample.StartPosition = Randomizer.BaseSampleStartPoint(lCenter - lSampleFractionPerSecond / 3, lCenter + lSampleFractionPerSecond / 3);
+                lSample.StartPosition = Randomizer.BaseSampleStartPoint(lCenter - lSlotWidth / 3, lCenter + lSlotWidth / 3);
 
                 lSample.EndPosition = lSample.StartPosition + lSample.Length;
                 // Shifting the start back keeps the length when the sample would run past the end.
@@ -795,10 +794,9 @@ namespace WavOMatic
         /// </summary>
         public void Update(string pOldFileName, string pNewFileName)
         {
-            string lShortOldName = Path.GetFileName(pOldFileName).ToLower();
             for (int li = 0; li < _baseSampleList.Count; li++)
             {
-                Sample lwav = (Sample)_baseSampleList[li];
+                Sample lwav = _baseSampleList[li];
                 if (lwav.FullFileName.ToLower() == pOldFileName.ToLower())
                 {
                     lwav.FullFileName = pNewFileName.ToLower();
@@ -848,12 +846,11 @@ namespace WavOMatic
         public void ShuffleBaseSampleList()
         {
             // Knuth shuffle algorithm :: courtesy of Wikipedia :)
-            Random Random1 = new Random();
+            Random lRandom = new Random();
 
-            int n = _baseSampleList.Count;
             for (int li = 0; li < _baseSampleList.Count; li++)
             {
-                int k = Random1.Next(li + 1);
+                int k = lRandom.Next(li + 1);
                 var value = _baseSampleList[k];
 
                 _baseSampleList[k] = _baseSampleList[li];

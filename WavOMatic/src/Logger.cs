@@ -11,7 +11,7 @@ namespace WavOMatic
     public class Logger
     {
         private string _logFileName;
-        private string _logFillFileName;
+        private string _logFullFileName;
         private string _logDirectory = string.Empty;
         private string _message;
         private List<string> LogList = new List<string>();
@@ -30,8 +30,8 @@ namespace WavOMatic
             // The name has minute resolution, so loggers created in the same minute append to the
             // same file.
             _logFileName = "Wave-o-Matic-" + DateTime.Now.ToString("yyyy-MM-dd-HHmm") + ".log";
-            _logFillFileName = _logDirectory + "\\" + _logFileName;
-            using (StreamWriter sw = new StreamWriter(_logFillFileName, append: true))
+            _logFullFileName = _logDirectory + "\\" + _logFileName;
+            using (StreamWriter sw = new StreamWriter(_logFullFileName, append: true))
             {
                 sw.WriteLine(string.Format("{0}: Creating LogFile '{1}' ({2})",
                     DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.ffff"), _logFileName, _logDirectory));
@@ -77,7 +77,7 @@ namespace WavOMatic
 
         private void WriteToFile(List<string> pStringList)
         {
-            using (var sw = new StreamWriter(_logFillFileName, append: true))
+            using (var sw = new StreamWriter(_logFullFileName, append: true))
             {
                 for (int i = 0; i < pStringList.Count; i++)
                     sw.WriteLine(pStringList[i]);

@@ -51,7 +51,7 @@ namespace WavOMatic
             }
         }
 
-        public bool IsTowSecondLoopOption
+        public bool IsTwoSecondLoopOption
         {
             get
             {
@@ -97,7 +97,6 @@ namespace WavOMatic
             this.Extension = lFileInfo.Extension;
             this.FilePath = lFileInfo.Directory.FullName + @"\";
 
-            string lWavNameProperties = FileName.Remove(0, FileName.IndexOf("_") + 1);
             string[] lWavNameParts = FileName.Split('_');
             
             //251_50274_17416_17554_138_.wav
