@@ -11,8 +11,6 @@ namespace Tests
 {
     public class WavOMaticTests
     {
-        private static readonly Dictionary<string, int> OriginalLengths = new Dictionary<string, int> { { "alpha.wav", 2500 }, { "beta.wav", 4000 }, { "gamma.wav", 5500 } };
-
         [Fact]
         public void Main_CutsTheResampledFolderWithTheShippedSettings()
         {
@@ -64,7 +62,7 @@ namespace Tests
                 Waves.AssertDuration(lSample.EndPosition - lSample.StartPosition, lPath);
                 Assert.True(File.Exists(Path.Combine(lOut, "orig", "orig-" + lSample.FileName)));
             }
-            Assert.All(OriginalLengths.Keys, lName => Assert.True(File.Exists(Path.Combine(lOut, "origs", "orig-" + lName))));
+            Assert.All(Waves.OriginalLengths.Keys, lName => Assert.True(File.Exists(Path.Combine(lOut, "origs", "orig-" + lName))));
             string lLog = File.ReadAllText(Directory.GetFiles(lFolder, "*.log").Single());
             Assert.Contains("Creating base samples (ttEqualExact)", lLog);
             Assert.Contains("Backing up 15 base samples", lLog);
@@ -76,8 +74,8 @@ namespace Tests
             string lFolder = Waves.TempFolder();
             string lResampled = Path.Combine(lFolder, "resampled");
             Directory.CreateDirectory(lResampled);
-            Waves.Write(Path.Combine(lResampled, "alpha.wav"), 2500);
-            Waves.Write(Path.Combine(lResampled, "gamma.wav"), 5500);
+            Waves.Write(Path.Combine(lResampled, "alpha.wav"), Waves.OriginalLengths["alpha.wav"]);
+            Waves.Write(Path.Combine(lResampled, "gamma.wav"), Waves.OriginalLengths["gamma.wav"]);
             string lOut = Path.Combine(lFolder, "out");
             Directory.CreateDirectory(lOut);
 
@@ -91,7 +89,7 @@ namespace Tests
                 Sample lSample = new Sample(lPath);
                 string lOriginal = Path.GetFileName(lPath).Split('_')[1];
                 Assert.InRange(lSample.StartPosition, 0, lSample.EndPosition - 200);
-                Assert.InRange(lSample.EndPosition, 0, OriginalLengths[lOriginal]);
+                Assert.InRange(lSample.EndPosition, 0, Waves.OriginalLengths[lOriginal]);
                 Waves.AssertDuration(lSample.EndPosition - lSample.StartPosition, lPath);
                 lNumbers.Add(int.Parse(lSample.Number));
             }

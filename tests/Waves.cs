@@ -1,5 +1,6 @@
 using NAudio.Wave;
 using System;
+using System.Collections.Generic;
 using System.IO;
 
 namespace Tests
@@ -9,6 +10,8 @@ namespace Tests
     /// </summary>
     internal static class Waves
     {
+        public static readonly Dictionary<string, int> OriginalLengths = new Dictionary<string, int> { { "alpha.wav", 2500 }, { "beta.wav", 4000 }, { "gamma.wav", 5500 } };
+
         public static string TempFolder()
         {
             string lFolder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
@@ -49,16 +52,16 @@ namespace Tests
         }
 
         /// <summary>
-        /// Writes the originals alpha (2500 ms), beta (4000 ms) and gamma (5500 ms) into a new
-        /// resampled folder of pFolder.
+        /// Writes the OriginalLengths waves into a new resampled folder of pFolder.
         /// </summary>
         public static string WriteOriginals(string pFolder)
         {
             string lResampled = Path.Combine(pFolder, "resampled");
             Directory.CreateDirectory(lResampled);
-            Write(Path.Combine(lResampled, "alpha.wav"), 2500);
-            Write(Path.Combine(lResampled, "beta.wav"), 4000);
-            Write(Path.Combine(lResampled, "gamma.wav"), 5500);
+            foreach (KeyValuePair<string, int> lOriginal in OriginalLengths)
+            {
+                Write(Path.Combine(lResampled, lOriginal.Key), lOriginal.Value);
+            }
             return lResampled;
         }
     }
